@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour {
+
+	public AudioClip BuyItem;
+
+	public void PlayBuyItem () {
+		GetComponent<AudioSource>().PlayOneShot(BuyItem);
+	}
+}
