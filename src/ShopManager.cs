@@ -258,6 +258,7 @@ public class ShopManager : MonoBehaviour {
 			Player.instance.GetComponent<PlayerAtts>().hud.ChangeInfoText("You already own this weapon!", 2f);
 		}
 
+		IsOffer = false;
 	}
 
     void onPurchased(PurchaseEvent e)

@@ -64,6 +64,10 @@ public class ShopTests : IDisposable {
 		Assert.True(player.Weapon_4_Unlocked);
 		Assert.Equal(19500, main.SoftCurrency);
 		Assert.False(main.WeaponOfferPop.activeSelf);
+
+		shop.BuyWeapon(1);
+		Assert.True(player.Weapon_2_Unlocked);
+		Assert.Equal(19300, main.SoftCurrency);
 	}
 
 	[Fact]
