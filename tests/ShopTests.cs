@@ -39,20 +39,20 @@ public class ShopTests : IDisposable {
 
 	[Fact]
 	public void BuyingTheSelectedWeaponSpendsSavesAndEquipsIt () {
-		shop.SelectWeapon(3);
+		shop.SelectWeapon(5);
 		shop.BuySelectedWeapon();
-		Assert.Equal(19000, main.SoftCurrency);
-		Assert.True(player.Weapon_4_Unlocked);
-		Assert.Equal(1, PlayerPrefs.GetInt("Weapon_4_Unlocked"));
-		Assert.True(player.Weapons[3].activeSelf);
+		Assert.Equal(18000, main.SoftCurrency);
+		Assert.True(player.Weapon_6_Unlocked);
+		Assert.Equal(1, PlayerPrefs.GetInt("Weapon_6_Unlocked"));
+		Assert.True(player.Weapons[5].activeSelf);
 		Assert.False(player.Weapons[0].activeSelf);
-		Assert.Equal("You bought the Mp5!", Info);
+		Assert.Equal("You bought the Uzi!", Info);
 
 		shop.BuySelectedWeapon();
 		Assert.Equal("You already own this weapon!", Info);
-		Assert.Equal(19000, main.SoftCurrency);
+		Assert.Equal(18000, main.SoftCurrency);
 
-		main.AddSoftCurrency(-18900);
+		main.AddSoftCurrency(-17900);
 		shop.BuyWeapon(1);
 		Assert.True(main.NotEnoughMoneyPop.activeSelf);
 		Assert.False(player.Weapon_2_Unlocked);
