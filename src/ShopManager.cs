@@ -113,12 +113,12 @@ public class ShopManager : MonoBehaviour {
 		BuyWeapon(SelectedWeaponInt);
 	}
 
-	private void SetStars (GameObject[] List, int A) {
-		for (int c = 0; c < List.Length; c++) {
-			if (c < A) {
-				List[c].GetComponent<Image>().sprite = FullStar;
+	private void SetStars (GameObject[] stars, int count) {
+		for (int c = 0; c < stars.Length; c++) {
+			if (c < count) {
+				stars[c].GetComponent<Image>().sprite = FullStar;
 			} else {
-				List[c].GetComponent<Image>().sprite = EmptyStar;
+				stars[c].GetComponent<Image>().sprite = EmptyStar;
 			}
 		}
 	}
@@ -146,16 +146,16 @@ public class ShopManager : MonoBehaviour {
 		int Cnum = int.Parse(TypeString.Substring(0, 2));
 		int Snum = int.Parse(TypeString.Substring(3, 2));
 
-		bool HAVE = true;
+		bool notOwned = true;
 
 		if (Cnum == Player.instance.PlayerCarType) {
-			HAVE = false;
+			notOwned = false;
 			if (Snum != Player.instance.PlayerCarSkin) {
-				HAVE = true;
+				notOwned = true;
 			}
 		}
 
-		if (HAVE) {
+		if (notOwned) {
 
 			int finalPrice = CarPrices[Cnum];
 
